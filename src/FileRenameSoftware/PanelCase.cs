@@ -148,13 +148,13 @@ namespace FileRenameSoftware
 
         /// <summary>
         /// Each assignment fires its change handler, so a reset can raise PreviewChanged more than
-        /// once; unticking the dictionary box also disables the skip box through
+        /// once; ticking the dictionary box, as it is at first, also enables the skip box through
         /// words_CheckedChanged.
         /// </summary>
         public void Reset()
         {
             cbCase.SelectedIndex = 0;
-            cbEnglishWords.Checked = false;
+            cbEnglishWords.Checked = true;
             cbSkip1stWord.Checked = true;
         }
 
@@ -192,6 +192,7 @@ namespace FileRenameSoftware
             FormCaseDictionary form = new FormCaseDictionary();
 
             form.ShowDialog();
+            OnPreviewChanged();
         }
     }
 }
