@@ -72,6 +72,8 @@ namespace LanraVik
 
         private void RecomputeStatus()
         {
+            // The mp3 step's "Empty Tags" stands through the later steps unless the name is in error.
+            StatusLevelType tagLevel = (StatusMessage == "Empty Tags") ? StatusLevel : StatusLevelType.None;
             if (NewName.Name.Length == 0)                                SetStatus(StatusLevelType.Error, "Empty Name");
             else if (NewName.FullName.Length >= 260)                     SetStatus(StatusLevelType.Error, "Name Too Long");
             else if (NewName.Ext.ToLower() != OldName.Ext.ToLower())     SetStatus(StatusLevelType.Warning, "Extension Changed");
@@ -79,6 +81,9 @@ namespace LanraVik
                 NewName.Name.IndexOfAny(new char[] { '\\', '/', ':', '?', '*' }) != -1)  SetStatus(StatusLevelType.Error, "Invalid Characters");
             else if (OldName.Name == NewName.Name)                         SetStatus(StatusLevelType.None, "No Change");
             else                                                      SetStatus(StatusLevelType.PreviewOk, "Preview Ok");
+
+            if (tagLevel != StatusLevelType.None && StatusLevel != StatusLevelType.Error)
+                SetStatus(tagLevel, "Empty Tags");
         }
 
         // Just a simple File.Move except it kind of can handle moving
