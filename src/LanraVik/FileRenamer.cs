@@ -642,6 +642,7 @@ namespace LanraVik
             if (digitCount < 0 || digitCount > 100)
             {
                 SetStatus(StatusLevelType.Error, $"Digit count ({digitCount}) cannot be greater than 100. ");
+                return;
             }
             else
             {
