@@ -307,7 +307,6 @@ namespace FileRenameSoftware
         {
             foreach (IRenamePanel panel in panels)
                 panel.Reset();
-            UpdatePreview();
         }
     }
 }
