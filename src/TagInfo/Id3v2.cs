@@ -2,7 +2,8 @@
  * Parses a version 2 tag at the start of a file into song fields. Read opens the file, and
  * ReadHeader checks the "ID3" marker and computes where the tag ends. ReadFrames then stores each
  * frame in framesHash under its ID until padding or the tag's end. ParseSongInfoFrames picks the
- * text frames whose IDs match the tag's version and decodes them through GetTextFrameInfo.
+ * text frames whose IDs match the tag's version and decodes them through GetTextFrameInfo, which
+ * keeps only the text of the comment frame.
  */
 using System;
 using IO = System.IO;
@@ -139,17 +140,22 @@ namespace TagInfo
 			return ret;
 		}
 
-		private string GetTextFrameInfo (string frameName)
+		private string GetTextFrameInfo (string frameName, bool isComment = false)
 		{
 			if (framesHash.Contains (frameName)) {
 				byte[] data = ((Id3v2Frame)framesHash[frameName]).Data;
-				if (data == null || data.Length == 0)
+				// A comment frame's text starts after the encoding byte and 3 bytes of language.
+				int start = isComment ? 4 : 1;
+				if (data == null || data.Length < start)
 					return "";
 				int EncodingIndex = data[0];
 				// The first data byte selects the decoder from Encodings. Any other value gives an
 				// empty string.
 				if (EncodingIndex <= 3) {
-					string ret = Encodings [EncodingIndex].GetString (data, 1, data.Length - 1);	//First byte not part of string
+					string ret = Encodings [EncodingIndex].GetString (data, start, data.Length - start);	//Encoding byte (and a comment's language) not part of string
+					// A comment's short description ends at the first null; the comment follows it.
+					if (isComment)
+						ret = ret.Substring (ret.IndexOf ('\0') + 1);
 					// Byte-order marks and terminating nulls are removed from both ends.
 					if (EncodingIndex == 0 || EncodingIndex == 1) {	//Null and Unicode mark removal here
 						char[] sw = { '\xFFFE', '\xFEFF', '\0' };
@@ -246,7 +252,7 @@ namespace TagInfo
 				Year = GetTextFrameInfo ("TYE");
 				TrackString = GetTextFrameInfo ("TRK");
 				Genre = GetTextFrameInfo ("TCO");
-				Comment = GetTextFrameInfo ("COM");
+				Comment = GetTextFrameInfo ("COM", true);
 			} else {
 				Title = GetTextFrameInfo ("TIT2");
 				Artist = GetTextFrameInfo ("TPE1");
@@ -254,7 +260,7 @@ namespace TagInfo
 				Year = GetTextFrameInfo ("TYER");
 				TrackString = GetTextFrameInfo ("TRCK");
 				Genre = GetTextFrameInfo ("TCON");
-				Comment = GetTextFrameInfo ("COMM");
+				Comment = GetTextFrameInfo ("COMM", true);
 			}
 			// A numeric genre such as "(17)" loses its parentheses. If the number is from 0 to
 			// 255, the value is replaced by the version 1 genre name, unless that name is empty.

@@ -80,6 +80,14 @@ namespace TagInfo
 		public int Version;
 		public bool IsPadding;
 
+		private static uint DecodeNumber (byte[] bytes)
+		{
+			uint ret = 0;
+			for (int i = 0; i < bytes.Length; i++)
+				ret = (ret << 8) | bytes[i];
+			return ret;
+		}
+
 		public static Id3v2Frame Read (IO.BinaryReader br, int version)
 		{
 			Id3v2Frame id3v2Frame = new Id3v2Frame ();
@@ -101,11 +109,15 @@ namespace TagInfo
 				return id3v2Frame;
 			}
 
+			// Only version 4 stores the size as a sync-safe number; versions 2 and 3 store it as a
+			// plain big-endian number.
 			switch (version) {
 			case 2:
-				id3v2Frame.Size = Id3v2.DecodeSyncSafeNumber (br.ReadBytes(3));
+				id3v2Frame.Size = DecodeNumber (br.ReadBytes(3));
 				break;
 			case 3:
+				id3v2Frame.Size = DecodeNumber (br.ReadBytes(4));
+				break;
 			case 4:
 				id3v2Frame.Size = Id3v2.DecodeSyncSafeNumber (br.ReadBytes(4));
 				break;

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text;
 using TagInfo;
 using Xunit;
 
@@ -81,5 +83,33 @@ public class TagRuleTests
 
         Assert.True(Id3Combined.IsId3FileFormat("song.MP3"));
         Assert.False(Id3Combined.IsId3FileFormat("song"));
+    }
+
+    [Fact]
+    public void FramesAfterALargeFrameAreRead()
+    {
+        byte[] picture = new byte[3000];
+        Id3Combined tag = ReadCombined(Tags.V2(2, 10, 0, Tags.Frame("TT2", "Mid Song"), Tags.Frame("PIC", picture),
+            Tags.Frame("TP1", "Artist"), Tags.Frame("TRK", "4")));
+        Assert.Equal(new[] { "Mid Song", "Artist", "4" }, new[] { tag.Title, tag.Artist, tag.TrackString });
+
+        tag = ReadCombined(Tags.V2(3, 10, 0, Tags.Frame("TIT2", "Mid Song"), Tags.Frame("APIC", picture),
+            Tags.Frame("TPE1", "Artist"), Tags.Frame("TALB", "Album"), Tags.Frame("TRCK", "4")));
+        Assert.Equal(new[] { "Mid Song", "Artist", "Album", "4" }, new[] { tag.Title, tag.Artist, tag.Album, tag.TrackString });
+
+        // Version 2.4 sizes stay sync-safe: 200 is stored as 01 48.
+        byte[] apic = Encoding.ASCII.GetBytes("APIC").Concat(new byte[] { 0, 0, 1, 0x48, 0, 0 }).Concat(new byte[200]).ToArray();
+        tag = ReadCombined(Tags.V2(4, 10, 0, Tags.Frame("TIT2", "Mid Song"), apic, Tags.Frame("TPE1", "Artist")));
+        Assert.Equal(new[] { "Mid Song", "Artist" }, new[] { tag.Title, tag.Artist });
+    }
+
+    [Fact]
+    public void CommentFrameGivesTheTextAlone()
+    {
+        byte[] latin1 = new byte[] { 0 }.Concat(Encoding.ASCII.GetBytes("eng\0Nice tune")).ToArray();
+        Assert.Equal("Nice tune", ReadCombined(Tags.V2(3, 10, 0, Tags.Frame("COMM", latin1))).Comment);
+
+        byte[] utf16 = new byte[] { 1 }.Concat(Encoding.ASCII.GetBytes("eng")).Concat(Encoding.Unicode.GetBytes("\uFEFFAbout\0\uFEFFNice tune\0")).ToArray();
+        Assert.Equal("Nice tune", ReadCombined(Tags.V2(3, 10, 0, Tags.Frame("COMM", utf16))).Comment);
     }
 }

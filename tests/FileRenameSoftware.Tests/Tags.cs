@@ -9,16 +9,16 @@ static class Tags
 {
     static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
 
-    /// <summary>A text frame in encoding 0; three-letter IDs make a version 2.2 frame.</summary>
+    /// <summary>A text frame in encoding 0; three-letter IDs make a version 2.2 frame. Sizes are plain big-endian, as in 2.2 and 2.3.</summary>
     public static byte[] Frame(string id, string text) => Frame(id, new byte[] { 0 }.Concat(Latin1.GetBytes(text)).ToArray());
 
     public static byte[] Frame(string id, byte[] data)
     {
         List<byte> frame = new List<byte>(Encoding.ASCII.GetBytes(id));
         if (id.Length == 3)
-            frame.AddRange(new byte[] { 0, 0, (byte)data.Length });
+            frame.AddRange(new byte[] { 0, (byte)(data.Length >> 8), (byte)data.Length });
         else
-            frame.AddRange(new byte[] { 0, 0, 0, (byte)data.Length, 0, 0 });
+            frame.AddRange(new byte[] { 0, 0, (byte)(data.Length >> 8), (byte)data.Length, 0, 0 });
         frame.AddRange(data);
         return frame.ToArray();
     }
