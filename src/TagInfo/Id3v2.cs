@@ -76,7 +76,7 @@ namespace TagInfo
 		private static Encoding[] Encodings = new Encoding [] {
 			Encoding.GetEncoding (28591),//Latin-1
 			Encoding.Unicode,
-			Encoding.Unicode,
+			Encoding.BigEndianUnicode,
 			Encoding.UTF8};
 
 		#endregion
@@ -157,10 +157,8 @@ namespace TagInfo
 					if (isComment)
 						ret = ret.Substring (ret.IndexOf ('\0') + 1);
 					// Byte-order marks and terminating nulls are removed from both ends.
-					if (EncodingIndex == 0 || EncodingIndex == 1) {	//Null and Unicode mark removal here
-						char[] sw = { '\xFFFE', '\xFEFF', '\0' };
-						ret = ret.Trim (sw);
-					}
+					char[] sw = { '\xFFFE', '\xFEFF', '\0' };	//Null and Unicode mark removal here
+					ret = ret.Trim (sw);
 					return ret.Trim ();
 				}
 			}
@@ -178,24 +176,28 @@ namespace TagInfo
 				// A file that cannot be opened leaves HasTag false and every field empty.
 				return;
 			}
-			ReadHeader (br);
+			// The file is closed even when a corrupt tag makes a read throw.
+			try {
+				ReadHeader (br);
 
-			if (HasTag) {
-				if (IsFlagSet (FlagType.ExtendedHeaderPresent)) ReadExtendedHeader (br);
-				ReadFrames (br);
-				if (IsFlagSet (FlagType.FooterPresent)) ReadFooter (br);
+				if (HasTag) {
+					if (IsFlagSet (FlagType.ExtendedHeaderPresent)) ReadExtendedHeader (br);
+					ReadFrames (br);
+					if (IsFlagSet (FlagType.FooterPresent)) ReadFooter (br);
+				}
+				// This runs even when there is no tag; with framesHash empty, every field becomes an
+				// empty string.
+				ParseSongInfoFrames ();
+			} finally {
+				br.Close ();
 			}
-			// This runs even when there is no tag; with framesHash empty, every field becomes an
-			// empty string.
-			ParseSongInfoFrames ();
-			br.Close ();
 		}
 
 		private void ReadHeader (IO.BinaryReader br)
 		{
 			HasTag = false;
-			// HasTag stays false if the file is shorter than the header, lacks the marker, or
-			// declares a tag longer than the file.
+			// HasTag stays false if the file is shorter than the header, lacks the marker, has a
+			// major version other than 2, 3 or 4, or declares a tag longer than the file.
 			if (br.BaseStream.Length < HEADER_SIZE) return;
 			string str = new string (Encoding.ASCII.GetChars (br.ReadBytes(3)));
 
@@ -208,6 +210,7 @@ namespace TagInfo
 			// size field of 257 gives 267.
 			Size = DecodeSyncSafeNumber (br.ReadBytes(4)) + HEADER_SIZE;
 			if (Size > br.BaseStream.Length) return;
+			if (Version < 2 || Version > 4) return;	//Id3v2Frame reads no other version's frames
 
 			HasTag = true;
 		}				
@@ -226,7 +229,8 @@ namespace TagInfo
 					// earlier frame is kept.
 					framesHash.Add (id3v2Frame.Id, id3v2Frame);	//Some files contain the same frame twice
 				} catch (Exception) {}
-				if (br.BaseStream.Position > Convert.ToInt64(Size))	//Should not but... Done because of tags version 3 B0 0~3 bug...
+				// A tag without padding ends right after its last frame.
+				if (br.BaseStream.Position >= Convert.ToInt64(Size))	//Done because of tags version 3 B0 0~3 bug...
 					break;
 			}
 		}
@@ -236,11 +240,13 @@ namespace TagInfo
 		
 		private void ReadExtendedHeader (IO.BinaryReader br)
 		{
-			// After the sync-safe size and the two flag bytes, that many further bytes are
-			// skipped.
-			ExtHeaderSize = DecodeSyncSafeNumber (br.ReadBytes(4));
+			// Version 3 stores the size as a plain number that leaves out its own 4 bytes; version 4
+			// stores it sync-safe and counts the whole extended header. Past the size and the two
+			// flag bytes, the rest is skipped.
+			byte[] sizeBytes = br.ReadBytes(4);
+			ExtHeaderSize = (Version == 3) ? Id3v2Frame.DecodeNumber (sizeBytes) : DecodeSyncSafeNumber (sizeBytes);
 			br.ReadBytes(2);	//Flags not used
-			br.ReadBytes((int)ExtHeaderSize);	//Contains data as padding, data size, CRC data... to skip
+			br.ReadBytes((int)ExtHeaderSize - ((Version == 3) ? 2 : 6));	//Contains data as padding, data size, CRC data... to skip
 		}
 
 		private void ParseSongInfoFrames ()

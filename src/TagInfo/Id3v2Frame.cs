@@ -23,13 +23,13 @@ namespace TagInfo
 		public enum FlagType : byte
 		{
 			TagAlterPreservation	= 0x80,
-			FileAlterPreservation	= 0x81,
-			ReadOnly				= 0x82,
-			GroupingIdentity		= 0x83,
-			Compression				= 0x84,
-			Encryption				= 0x85,
-			Unsynchronisation		= 0x86,
-			DataLengthIndicator		= 0x87
+			FileAlterPreservation	= 0x40,
+			ReadOnly				= 0x20,
+			GroupingIdentity		= 0x10,
+			Compression				= 0x08,
+			Encryption				= 0x04,
+			Unsynchronisation		= 0x02,
+			DataLengthIndicator		= 0x01
 		}
 
 		#endregion
@@ -80,7 +80,7 @@ namespace TagInfo
 		public int Version;
 		public bool IsPadding;
 
-		private static uint DecodeNumber (byte[] bytes)
+		internal static uint DecodeNumber (byte[] bytes)
 		{
 			uint ret = 0;
 			for (int i = 0; i < bytes.Length; i++)

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using TagInfo;
 using Xunit;
 
@@ -58,6 +59,11 @@ public class TagRuleTests
         Id3v2 tag = ReadV2(Tags.V2(3, 0, 100, Tags.Frame("TIT2", "Title")));
         Assert.False(tag.HasTag);
         Assert.Equal("", tag.Title);
+
+        // A major version the frame reader does not know is no tag, and the read ends.
+        Task<Id3v2> unknown = Task.Run(() => ReadV2(Tags.V2(5, 10, 0, Tags.Frame("TIT2", "Title"))));
+        Assert.True(unknown.Wait(5000));
+        Assert.False(unknown.Result.HasTag);
     }
 
     [Fact]
