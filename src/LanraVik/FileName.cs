@@ -61,7 +61,8 @@ namespace LanraVik
                 else
                 {
                     Ext = System.IO.Path.GetExtension(value);
-                    NameWoutExt = value.Substring(0, value.Length - Ext.Length);
+                    // The extension's length is taken before Ext trims its trailing spaces.
+                    NameWoutExt = value.Substring(0, value.Length - System.IO.Path.GetExtension(value).Length);
                 }
             }
         }

@@ -344,15 +344,16 @@ namespace LanraVik
 
             try
             {
-                StreamReader fr = new StreamReader(file);
-                string line = null;
-                while (fr.Peek() >= 0)
+                using (StreamReader fr = new StreamReader(file))
                 {
-                    line = fr.ReadLine().Trim();
-                    if (line.Length > 0)
-                        list_sw.Add(line);
+                    string line = null;
+                    while (fr.Peek() >= 0)
+                    {
+                        line = fr.ReadLine().Trim();
+                        if (line.Length > 0)
+                            list_sw.Add(line);
+                    }
                 }
-                fr.Close();
             }
             catch (Exception)
             {
@@ -376,12 +377,13 @@ namespace LanraVik
                 }
                 else
                 {
-                    StreamWriter fw = new StreamWriter(file);
-                    foreach (string sw in SpecialWords)
+                    using (StreamWriter fw = new StreamWriter(file))
                     {
-                        fw.WriteLine(sw);
+                        foreach (string sw in SpecialWords)
+                        {
+                            fw.WriteLine(sw);
+                        }
                     }
-                    fw.Close();
                 }
             }
             catch (Exception)
@@ -764,7 +766,7 @@ namespace LanraVik
                     break;
 
                 case RenameType.TrTiYe:
-                    if (id3Tag.Track == 0 || id3Tag.Album == "" || id3Tag.Title == "" || id3Tag.Year == "")
+                    if (id3Tag.Track == 0 || id3Tag.Title == "" || id3Tag.Year == "")
                         skip = true;
                     NewName.NameWoutExt = ResizeDigits(id3Tag.TrackString, 2) + " - " +
                         id3Tag.Title + " (" + id3Tag.Year + ")";

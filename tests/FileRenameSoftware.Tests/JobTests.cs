@@ -228,17 +228,22 @@ public class JobTests
     [Fact]
     public void Mp3NamesComeFromTheTags()
     {
-        using (Window w = new Window("empty.mp3", "song.mp3"))
+        using (Window w = new Window("empty.mp3", "song.mp3", "single.mp3"))
         {
             byte[] v2 = Tags.V2(3, 20, 0, Tags.Frame("TIT2", "Title"), Tags.Frame("TPE1", "AC/DC"), Tags.Frame("TALB", "Album"), Tags.Frame("TRCK", "3/12"));
             File.WriteAllBytes(Path.Combine(w.Dir, "song.mp3"), Tags.File(v2, Tags.V1("Other", "1999", "", 0, 17)));
+            byte[] noAlbum = Tags.V2(3, 20, 0, Tags.Frame("TIT2", "Solo"), Tags.Frame("TRCK", "4"), Tags.Frame("TYER", "2001"));
+            File.WriteAllBytes(Path.Combine(w.Dir, "single.mp3"), Tags.File(noAlbum, new byte[0]));
             ComboBox common = w.Get<ComboBox>("panelMp3", "cbCommonMp3Tag");
             common.SelectedIndex = 7;
-            Assert.Equal("03 - AC.DC - Title.mp3", w.NewNames[1]);
-            Assert.Equal(new[] { "Empty Tags", "Preview Ok" }, w.Statuses);
+            Assert.Equal("03 - AC.DC - Title.mp3", w.NewNames[2]);
+            Assert.Equal(new[] { "Empty Tags", "Empty Tags", "Preview Ok" }, w.Statuses);
             Assert.Equal(Color.Red, w.Get<ListView>("lvFiles").Items[0].ForeColor);
             common.SelectedIndex = 5;
-            Assert.Equal("03 - Album - Title - 1999.mp3", w.NewNames[1]);
+            Assert.Equal("03 - Album - Title - 1999.mp3", w.NewNames[2]);
+            common.SelectedIndex = 8;
+            Assert.Equal("04 - Solo (2001).mp3", w.NewNames[1]);
+            Assert.Equal("Preview Ok", w.Statuses[1]);
             w.Get<CheckBox>("panelMp3", "cbSkipIfEmptyTag").Checked = false;
             Assert.Equal(Color.Orange, w.Get<ListView>("lvFiles").Items[0].ForeColor);
 
@@ -247,7 +252,7 @@ public class JobTests
             w.Get<TextBox>("panelMp3", "tbSeperator1").Text = " (";
             w.Get<ComboBox>("panelMp3", "cbMp3Tag2").SelectedIndex = 6;
             w.Get<TextBox>("panelMp3", "tbSeperator2").Text = ")";
-            Assert.Equal("AC.DC (Rock).mp3", w.NewNames[1]);
+            Assert.Equal("AC.DC (Rock).mp3", w.NewNames[2]);
         }
     }
 
