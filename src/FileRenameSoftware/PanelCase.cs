@@ -189,9 +189,10 @@ namespace FileRenameSoftware
 
         private void button1_Click(object sender, EventArgs e)
         {
-            FormCaseDictionary form = new FormCaseDictionary();
-
-            form.ShowDialog();
+            using (FormCaseDictionary form = new FormCaseDictionary())
+            {
+                form.ShowDialog();
+            }
             OnPreviewChanged();
         }
     }
