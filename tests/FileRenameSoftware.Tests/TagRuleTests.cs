@@ -53,7 +53,7 @@ public class TagRuleTests
     }
 
     [Fact]
-    public void NoTagInAShortFileOrPastTheEnd()
+    public async Task NoTagInAShortFileOrPastTheEnd()
     {
         Assert.False(ReadV2(new byte[] { (byte)'I', (byte)'D', (byte)'3', 3, 0 }).HasTag);
         Id3v2 tag = ReadV2(Tags.V2(3, 0, 100, Tags.Frame("TIT2", "Title")));
@@ -62,8 +62,8 @@ public class TagRuleTests
 
         // A major version the frame reader does not know is no tag, and the read ends.
         Task<Id3v2> unknown = Task.Run(() => ReadV2(Tags.V2(5, 10, 0, Tags.Frame("TIT2", "Title"))));
-        Assert.True(unknown.Wait(5000));
-        Assert.False(unknown.Result.HasTag);
+        Assert.Same(unknown, await Task.WhenAny(unknown, Task.Delay(5000)));
+        Assert.False((await unknown).HasTag);
     }
 
     [Fact]
