@@ -60,9 +60,10 @@ namespace LanraVik
                     NameWoutExt = value;
                 else
                 {
-                    Ext = System.IO.Path.GetExtension(value);
                     // The extension's length is taken before Ext trims its trailing spaces.
-                    NameWoutExt = value.Substring(0, value.Length - System.IO.Path.GetExtension(value).Length);
+                    string extension = System.IO.Path.GetExtension(value);
+                    Ext = extension;
+                    NameWoutExt = value.Substring(0, value.Length - extension.Length);
                 }
             }
         }
