@@ -121,12 +121,11 @@ namespace TagInfo
 		{
 			// Backslash, slash, colon, question mark and asterisk each become a dot, so "AC/DC"
 			// becomes "AC.DC".
-			string strFinal = str;
-			strFinal = strFinal.Replace('\\', '.');
-			strFinal = strFinal.Replace('/', '.');
-			strFinal = strFinal.Replace(':', '.');
-			strFinal = strFinal.Replace('?', '.');
-			return strFinal.Replace('*', '.');
+			str = str.Replace('\\', '.');
+			str = str.Replace('/', '.');
+			str = str.Replace(':', '.');
+			str = str.Replace('?', '.');
+			return str.Replace('*', '.');
 		}
 
 	//Public methods

@@ -81,8 +81,8 @@ namespace TagInfo
 
 		private static string GetText (byte[] data, int index, int count)
 		{
-			char[] sw = { '\0', ' ' };
-			return Latin1.GetString (data, index, count).Trim (sw);
+			char[] trimChars = { '\0', ' ' };
+			return Latin1.GetString (data, index, count).Trim (trimChars);
 		}
 
 		public void Read (string file)

@@ -132,10 +132,9 @@ namespace TagInfo
 		{
 			uint ret = 0;
 			for (int i = 0; i < bytes.Length; i++) {
-				char currByte = (char)bytes[i];
 				// Only the low seven bits of each byte count: bytes 00 00 02 01 give (2 << 7) | 1
 				// = 257.
-				ret = (ret << 7) | (currByte & 0x7Fu);
+				ret = (ret << 7) | (bytes[i] & 0x7Fu);
 			}
 			return ret;
 		}
@@ -157,8 +156,8 @@ namespace TagInfo
 					if (isComment)
 						ret = ret.Substring (ret.IndexOf ('\0') + 1);
 					// Byte-order marks and terminating nulls are removed from both ends.
-					char[] sw = { '\xFFFE', '\xFEFF', '\0' };	//Null and Unicode mark removal here
-					ret = ret.Trim (sw);
+					char[] trimChars = { '\xFFFE', '\xFEFF', '\0' };	//Null and Unicode mark removal here
+					ret = ret.Trim (trimChars);
 					return ret.Trim ();
 				}
 			}
@@ -221,7 +220,7 @@ namespace TagInfo
 				Id3v2Frame id3v2Frame = Id3v2Frame.Read (br, Version);
 				if (id3v2Frame.IsPadding) {
 					// Padding fills the rest of the tag, so the reader jumps to the tag's end.
-					br.BaseStream.Position = Convert.ToInt64 (Size);	//If paddings, only to have no pb with frames size (is the case for some files)
+					br.BaseStream.Position = Size;	//If paddings, only to have no pb with frames size (is the case for some files)
 					break;
 				}
 				try {
@@ -230,7 +229,7 @@ namespace TagInfo
 					framesHash.Add (id3v2Frame.Id, id3v2Frame);	//Some files contain the same frame twice
 				} catch (Exception) {}
 				// A tag without padding ends right after its last frame.
-				if (br.BaseStream.Position >= Convert.ToInt64(Size))	//Done because of tags version 3 B0 0~3 bug...
+				if (br.BaseStream.Position >= Size)	//Done because of tags version 3 B0 0~3 bug...
 					break;
 			}
 		}
