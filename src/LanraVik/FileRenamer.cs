@@ -485,9 +485,9 @@ namespace LanraVik
                 if (newname[i] == char1) stk.Push(i);
                 else if (newname[i] == char2 && stk.Count > 0)
                 {
-                    int len = stk.Pop();
-                    newname.Remove(len, (i - len + 1));
-                    i = len - 1;
+                    int start = stk.Pop();
+                    newname.Remove(start, (i - start + 1));
+                    i = start - 1;
                 }
             }
 
