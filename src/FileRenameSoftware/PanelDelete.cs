@@ -283,7 +283,7 @@ namespace FileRenameSoftware
             this.Controls.Add(this.label16);
             this.Name = "PanelDelete";
             this.Size = new System.Drawing.Size(280, 92);
-            this.Load += new System.EventHandler(this.RenamePanelDelete_Load);
+            this.Load += new System.EventHandler(this.PanelDelete_Load);
             ((System.ComponentModel.ISupportInitialize)(this.udCountLetters)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.udColumn)).EndInit();
             this.ResumeLayout(false);
@@ -312,55 +312,24 @@ namespace FileRenameSoftware
         /// <summary>
         /// Each step acts on the name the previous one left. Both up-downs are capped at 500, so
         /// converting them to int cannot overflow; for example, deleting 3 letters at column 5
-        /// passes col 3 and row 5.
+        /// passes count 3 and column 5.
         /// </summary>
         public void Rename(FileRenamer renamer, int index, bool isExtIncluded)
         {
-            int col = Convert.ToInt32(udCountLetters.Value);
-            int row = Convert.ToInt32(udColumn.Value);
+            int count = Convert.ToInt32(udCountLetters.Value);
+            int column = Convert.ToInt32(udColumn.Value);
             RenameType positionType = (RenameType)cbPositionType.SelectedValue;
             // The column value is passed even for Start or End, when its box is hidden.
-            renamer.DeleteCountedLetters(isExtIncluded, col, positionType, row);
+            renamer.DeleteCountedLetters(isExtIncluded, count, positionType, column);
 
-            bool isRP = false;
-            bool isRS = false;
-            bool isRC = false;
-            if (cbRemoveParen.Checked)
-            {
-                isRP = true;
-            }
-            if (cbRemoveSquare.Checked)
-            {
-                isRS = true;
-            }
-            if (cbRemoveCurly.Checked)
-            {
-                isRC = true;
-            }
+            renamer.DeleteTextBetween(isExtIncluded, cbRemoveParen.Checked, cbRemoveSquare.Checked, cbRemoveCurly.Checked);
 
-            renamer.DeleteTextBetween(isExtIncluded, isRP, isRS, isRC);
-
-            bool isAll = false;
-            bool isEnd = false;
-            bool isStart = false;
-            if (cbRemoveSpacesAll.Checked)
-            {
-                isAll = true;
-            }
             // When "all" is ticked the start and end boxes are disabled, so any tick left on them
-            // is ignored here.
-            if (cbRemoveSpacesEnd.Enabled && cbRemoveSpacesEnd.Checked)
-            {
-                isEnd = true;
-            }
-            if (cbRemoveSpacesStart.Enabled && cbRemoveSpacesStart.Checked)
-            {
-                isStart = true;
-            }
-
-            // Runs after bracket removal, so it also sees spaces left beside removed bracketed
-            // text.
-            renamer.DeleteExtraSpaces(isExtIncluded, isAll, isEnd, isStart);
+            // is ignored here. This runs after bracket removal, so it also sees spaces left beside
+            // removed bracketed text.
+            renamer.DeleteExtraSpaces(isExtIncluded, cbRemoveSpacesAll.Checked,
+                cbRemoveSpacesEnd.Enabled && cbRemoveSpacesEnd.Checked,
+                cbRemoveSpacesStart.Enabled && cbRemoveSpacesStart.Checked);
 
             RenameType rType = (RenameType)cbReplaceType.SelectedValue;
             // Deleting text is done as a replace with an empty string; the combo chooses which
@@ -426,7 +395,7 @@ namespace FileRenameSoftware
             OnPreviewChanged();
         }
 
-        private void RenamePanelDelete_Load(object sender, EventArgs e)
+        private void PanelDelete_Load(object sender, EventArgs e)
         {
             ComboItemLists.FillComboBox(cbPositionType, ComboItemLists.RemoveList);
             ComboItemLists.FillComboBox(cbReplaceType, ComboItemLists.ReplaceList);
