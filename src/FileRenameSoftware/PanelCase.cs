@@ -16,7 +16,7 @@ namespace FileRenameSoftware
     public class PanelCase : UserControl, IRenamePanel
     {
         private System.Windows.Forms.ComboBox cbCase;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button buttonDictionary;
         private System.Windows.Forms.CheckBox cbEnglishWords;
         private System.Windows.Forms.CheckBox cbSkip1stWord;
         private System.Windows.Forms.ToolTip toolTip1;
@@ -44,7 +44,7 @@ namespace FileRenameSoftware
             this.components = new System.ComponentModel.Container();
             this.cbCase = new System.Windows.Forms.ComboBox();
             this.cbSkip1stWord = new System.Windows.Forms.CheckBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.buttonDictionary = new System.Windows.Forms.Button();
             this.cbEnglishWords = new System.Windows.Forms.CheckBox();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.label1 = new System.Windows.Forms.Label();
@@ -74,17 +74,17 @@ namespace FileRenameSoftware
             this.toolTip1.SetToolTip(this.cbSkip1stWord, "Do not special case first word of each sentance.");
             this.cbSkip1stWord.CheckedChanged += new System.EventHandler(this.generic_Changed);
             // 
-            // button1
+            // buttonDictionary
             // 
-            this.button1.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.button1.Location = new System.Drawing.Point(186, 26);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(86, 23);
-            this.button1.TabIndex = 3;
-            this.button1.Text = "Edit Dictionary";
-            this.toolTip1.SetToolTip(this.button1, "Edit special word casing list.");
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.buttonDictionary.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.buttonDictionary.Location = new System.Drawing.Point(186, 26);
+            this.buttonDictionary.Name = "buttonDictionary";
+            this.buttonDictionary.Size = new System.Drawing.Size(86, 23);
+            this.buttonDictionary.TabIndex = 3;
+            this.buttonDictionary.Text = "Edit Dictionary";
+            this.toolTip1.SetToolTip(this.buttonDictionary, "Edit special word casing list.");
+            this.buttonDictionary.UseVisualStyleBackColor = true;
+            this.buttonDictionary.Click += new System.EventHandler(this.buttonDictionary_Click);
             // 
             // cbEnglishWords
             // 
@@ -110,14 +110,14 @@ namespace FileRenameSoftware
             // 
             // PanelCase
             // 
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.buttonDictionary);
             this.Controls.Add(this.cbSkip1stWord);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.cbCase);
             this.Controls.Add(this.cbEnglishWords);
             this.Name = "PanelCase";
             this.Size = new System.Drawing.Size(280, 53);
-            this.Load += new System.EventHandler(this.RenamePanelCase_Load);
+            this.Load += new System.EventHandler(this.PanelCase_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -180,14 +180,14 @@ namespace FileRenameSoftware
             OnPreviewChanged();            
         }
 
-        private void RenamePanelCase_Load(object sender, EventArgs e)
+        private void PanelCase_Load(object sender, EventArgs e)
         {
             ComboItemLists.FillComboBox(cbCase, ComboItemLists.CaseList);
             // Replaces the single-line tooltip set in InitializeComponent with a multi-line one.
             toolTip1.SetToolTip(cbEnglishWords, "Checked: Use special word casing.\n - Short English words in lower case (a, an, and, or, ...).\n - 'I' in upper case.\n - Roman numerals in upper case.");
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonDictionary_Click(object sender, EventArgs e)
         {
             using (FormCaseDictionary form = new FormCaseDictionary())
             {

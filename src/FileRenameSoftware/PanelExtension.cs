@@ -92,7 +92,7 @@ namespace FileRenameSoftware
             this.Controls.Add(this.label10);
             this.Name = "PanelExtension";
             this.Size = new System.Drawing.Size(280, 55);
-            this.Load += new System.EventHandler(this.RenamePanelExtension_Load);
+            this.Load += new System.EventHandler(this.PanelExtension_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -145,7 +145,7 @@ namespace FileRenameSoftware
             OnPreviewChanged();
         }
 
-        private void RenamePanelExtension_Load(object sender, EventArgs e)
+        private void PanelExtension_Load(object sender, EventArgs e)
         {
             // Clone gives this combo box its own shallow copy of the case array rather than the
             // same array instance the text case panel uses.

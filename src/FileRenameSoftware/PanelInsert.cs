@@ -103,7 +103,7 @@ namespace FileRenameSoftware
             this.Controls.Add(this.udColumn);
             this.Name = "PanelInsert";
             this.Size = new System.Drawing.Size(280, 28);
-            this.Load += new System.EventHandler(this.RenamePanelInsert_Load);
+            this.Load += new System.EventHandler(this.PanelInsert_Load);
             ((System.ComponentModel.ISupportInitialize)(this.udColumn)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -181,7 +181,7 @@ namespace FileRenameSoftware
             OnPreviewChanged();
         }
 
-        private void RenamePanelInsert_Load(object sender, EventArgs e)
+        private void PanelInsert_Load(object sender, EventArgs e)
         {
             ComboItemLists.FillComboBox(cbPositionType, ComboItemLists.InsertList);
         }

@@ -241,7 +241,7 @@ namespace FileRenameSoftware
         /// Does the renaming using the renamer object.
         /// </summary>
         /// <param name="renamer">Renamer to do renaming with</param>
-        /// <param name="index">Index of current file (1 based)</param>
+        /// <param name="index">Index of current file (0 based)</param>
         /// <param name="isExtIncluded">extension included</param>
         public void Rename(LanraVik.FileRenamer renamer, int index, bool isExtIncluded)
         {

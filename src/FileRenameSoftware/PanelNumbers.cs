@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace FileRenameSoftware
 {
     /// <summary>
-    /// A user control for the 'AUTO' panel.
+    /// A user control for the numbers panel.
     /// </summary>
     public class PanelNumbers : UserControl, IRenamePanel
     {
@@ -323,7 +323,7 @@ namespace FileRenameSoftware
             this.Controls.Add(this.label17);
             this.Name = "PanelNumbers";
             this.Size = new System.Drawing.Size(280, 97);
-            this.Load += new System.EventHandler(this.PanelAuto_Load);
+            this.Load += new System.EventHandler(this.PanelNumbers_Load);
             ((System.ComponentModel.ISupportInitialize)(this.udFixDigitCount)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.udIncrementBy)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.udStartWith)).EndInit();
@@ -353,7 +353,7 @@ namespace FileRenameSoftware
         /// Does the renaming using the renamer object.
         /// </summary>
         /// <param name="renamer">Renamer to do renaming with</param>
-        /// <param name="index">Index of current file (1 based)</param>
+        /// <param name="index">Index of current file (0 based)</param>
         /// <param name="isExtIncluded">extension included</param>
         public void Rename(LanraVik.FileRenamer renamer,
                            int index, bool isExtIncluded)
@@ -427,7 +427,7 @@ namespace FileRenameSoftware
             OnPreviewChanged();
         }
 
-        private void PanelAuto_Load(object sender, EventArgs e)
+        private void PanelNumbers_Load(object sender, EventArgs e)
         {
             ComboItemLists.FillComboBox(cbAutoFormat, ComboItemLists.AddNumberList);
 

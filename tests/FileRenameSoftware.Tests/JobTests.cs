@@ -60,7 +60,7 @@ public class JobTests
             act(form);
         };
         timer.Start();
-        w.Get<Button>("panelCase", "button1").PerformClick();
+        w.Get<Button>("panelCase", "buttonDictionary").PerformClick();
         timer.Dispose();
     }
 
